@@ -1,0 +1,141 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace CalculoAtenuadores.Tests
+{
+    // Runs the built program inside a pseudo-terminal (util-linux script), because Console.ReadKey
+    // needs a real console, and answers each prompt once it has been shown, as a user does.
+    public class ProgramTests
+    {
+        sealed class Sesion : IDisposable
+        {
+            readonly Process proceso;
+            readonly StringBuilder salida = new StringBuilder();
+            int leido;
+
+            public Sesion()
+            {
+                string dll = Path.Combine(AppContext.BaseDirectory, "CalculoAtenuadores.dll");
+                var inicio = new ProcessStartInfo("script", $"-qfec \"dotnet '{dll}'\" /dev/null")
+                {
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    UseShellExecute = false,
+                };
+                inicio.Environment["LC_ALL"] = "C.UTF-8";
+                proceso = Process.Start(inicio);
+                new Thread(() =>
+                {
+                    var bloque = new char[4096];
+                    int n;
+                    while ((n = proceso.StandardOutput.Read(bloque, 0, bloque.Length)) > 0)
+                        lock (salida) salida.Append(bloque, 0, n);
+                }) { IsBackground = true }.Start();
+            }
+
+            // Waits until the text shows up after what was already read and returns the output
+            // in between, with the terminal's colour and cursor codes left out.
+            public string Espera(string texto)
+            {
+                var limite = DateTime.Now.AddSeconds(30);
+                while (DateTime.Now < limite)
+                {
+                    lock (salida)
+                    {
+                        string limpio = Regex.Replace(salida.ToString(), @"\x1b(\[[0-9;?]*[ -/]*[@-~]|[()][0-9A-Za-z]|[=>])", "");
+                        int i = limpio.IndexOf(texto, leido, StringComparison.Ordinal);
+                        if (i >= 0)
+                        {
+                            string tramo = limpio.Substring(leido, i + texto.Length - leido);
+                            leido = i + texto.Length;
+                            return tramo;
+                        }
+                    }
+                    Thread.Sleep(20);
+                }
+                throw new TimeoutException($"'{texto}' no aparece en:\n{salida}");
+            }
+
+            public void Escribe(string linea)
+            {
+                proceso.StandardInput.Write(linea);
+                proceso.StandardInput.Flush();
+            }
+
+            // Chooses option 7 and returns the program's exit code.
+            public int Sal()
+            {
+                Espera("Elige una opcion: ");
+                Escribe("7\n");
+                Espera("Programa terminado.");
+                Assert.True(proceso.WaitForExit(30000));
+                return proceso.ExitCode;
+            }
+
+            public void Dispose()
+            {
+                if (!proceso.HasExited) proceso.Kill(true);
+                proceso.Dispose();
+            }
+        }
+
+        static string Calcula(string opcion, string impedancia, string atenuacion)
+        {
+            using var sesion = new Sesion();
+            sesion.Espera("Elige una opcion: ");
+            sesion.Escribe(opcion + "\n");
+            sesion.Espera("Impedancia en ohmios: ");
+            sesion.Escribe(impedancia + "\n");
+            sesion.Espera("Atenuacion en decibelios: ");
+            sesion.Escribe(atenuacion + "\n");
+            string resultado = sesion.Espera("Pulsa una tecla cualquiera...");
+            sesion.Escribe(" ");
+            Assert.Equal(0, sesion.Sal());
+            return resultado;
+        }
+
+        [Theory]
+        [InlineData("1", "199.37", "803.17")]
+        [InlineData("2", "99.68", "803.17")]
+        [InlineData("4", "448.22", "1805.71")]
+        [InlineData("5", "224.11", "1805.71")]
+        public void AtenuadoresA600Ohmios6Decibelios(string opcion, string r1, string r2)
+        {
+            string resultado = Calcula(opcion, "600", "6");
+            Assert.Contains($">>R1 es: {r1}\r\n>>R2 es: {r2}\r\n", resultado);
+        }
+
+        [Fact]
+        public void AcercaDeMuestraLaLicencia()
+        {
+            using var sesion = new Sesion();
+            sesion.Espera("Elige una opcion: ");
+            sesion.Escribe("6\n");
+            sesion.Espera("ACERCA DE ...");
+            sesion.Espera("Calculo de Atenuadores -- Licencia Creative Commons (2017)");
+            sesion.Espera("Pulsa una tecla cualquiera...");
+            sesion.Escribe(" ");
+            Assert.Equal(0, sesion.Sal());
+        }
+
+        [Theory]
+        [InlineData("")]
+        [InlineData("abc")]
+        public void OpcionNoValidaVuelveAlMenu(string opcion)
+        {
+            using var sesion = new Sesion();
+            sesion.Espera("Elige una opcion: ");
+            sesion.Escribe(opcion + "\n");
+            sesion.Espera("Elige una opcion valida!");
+            sesion.Espera("Pulsa una tecla cualquiera...");
+            sesion.Escribe(" ");
+            sesion.Espera("7.- Salir del programa");
+            Assert.Equal(0, sesion.Sal());
+        }
+    }
+}
