@@ -177,11 +177,11 @@ namespace CalculoAtenuadores
                     att = Convert.ToDouble(Console.ReadLine());
                     k = Math.Pow(10, (att / 20));
 
-                    // Both printed values are the line impedance itself. They do not depend on the
-                    // attenuation.
+                    // Each series arm R1 is the line impedance itself. The shunt R2 is Z0/(k-1) and
+                    // the bridge R3 is Z0·(k-1), so both depend on the attenuation.
                     re = z0;
-                    rs = z0;
-                    rp = Math.Round(z0 * (Math.Pow(k - 1, 1 / (k - 1))), 2);
+                    rs = Math.Round(z0 / (k - 1), 2);
+                    rp = Math.Round(z0 * (k - 1), 2);
 
                     Console.Write("\n>>R1 es: ");
                     textoBlanco();
@@ -190,6 +190,10 @@ namespace CalculoAtenuadores
                     Console.Write(">>R2 es: ");
                     textoBlanco();
                     Console.WriteLine(rs);
+                    textoDefecto();
+                    Console.Write(">>R3 es: ");
+                    textoBlanco();
+                    Console.WriteLine(rp);
                     textoDefecto();
                     break;
 

@@ -111,6 +111,13 @@ namespace CalculoAtenuadores.Tests
         }
 
         [Fact]
+        public void TPuenteadaA600Ohmios20Decibelios()
+        {
+            string resultado = Calcula("3", "600", "20");
+            Assert.Contains(">>R1 es: 600\r\n>>R2 es: 66.67\r\n>>R3 es: 5400\r\n", resultado);
+        }
+
+        [Fact]
         public void AcercaDeMuestraLaLicencia()
         {
             using var sesion = new Sesion();
