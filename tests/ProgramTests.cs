@@ -61,17 +61,20 @@ namespace CalculoAtenuadores.Tests
                 throw new TimeoutException($"'{texto}' no aparece en:\n{salida}");
             }
 
-            public void Escribe(string linea)
+            // Types the answer only once its prompt has been shown, since input written before the
+            // program reads it can be lost, and returns the output up to the prompt.
+            public string Responde(string pregunta, string respuesta)
             {
-                proceso.StandardInput.Write(linea);
+                string tramo = Espera(pregunta);
+                proceso.StandardInput.Write(respuesta);
                 proceso.StandardInput.Flush();
+                return tramo;
             }
 
             // Chooses option 7 and returns the program's exit code.
             public int Sal()
             {
-                Espera("Elige una opcion: ");
-                Escribe("7\n");
+                Responde("Elige una opcion: ", "7\n");
                 Espera("Programa terminado.");
                 Assert.True(proceso.WaitForExit(30000));
                 return proceso.ExitCode;
@@ -87,14 +90,10 @@ namespace CalculoAtenuadores.Tests
         static string Calcula(string opcion, string impedancia, string atenuacion)
         {
             using var sesion = new Sesion();
-            sesion.Espera("Elige una opcion: ");
-            sesion.Escribe(opcion + "\n");
-            sesion.Espera("Impedancia en ohmios: ");
-            sesion.Escribe(impedancia + "\n");
-            sesion.Espera("Atenuacion en decibelios: ");
-            sesion.Escribe(atenuacion + "\n");
-            string resultado = sesion.Espera("Pulsa una tecla cualquiera...");
-            sesion.Escribe(" ");
+            sesion.Responde("Elige una opcion: ", opcion + "\n");
+            sesion.Responde("Impedancia en ohmios: ", impedancia + "\n");
+            sesion.Responde("Atenuacion en decibelios: ", atenuacion + "\n");
+            string resultado = sesion.Responde("Pulsa una tecla cualquiera...", " ");
             Assert.Equal(0, sesion.Sal());
             return resultado;
         }
@@ -121,12 +120,10 @@ namespace CalculoAtenuadores.Tests
         public void AcercaDeMuestraLaLicencia()
         {
             using var sesion = new Sesion();
-            sesion.Espera("Elige una opcion: ");
-            sesion.Escribe("6\n");
+            sesion.Responde("Elige una opcion: ", "6\n");
             sesion.Espera("ACERCA DE ...");
             sesion.Espera("Calculo de Atenuadores -- Licencia Creative Commons (2017)");
-            sesion.Espera("Pulsa una tecla cualquiera...");
-            sesion.Escribe(" ");
+            sesion.Responde("Pulsa una tecla cualquiera...", " ");
             Assert.Equal(0, sesion.Sal());
         }
 
@@ -136,11 +133,9 @@ namespace CalculoAtenuadores.Tests
         public void OpcionNoValidaVuelveAlMenu(string opcion)
         {
             using var sesion = new Sesion();
-            sesion.Espera("Elige una opcion: ");
-            sesion.Escribe(opcion + "\n");
+            sesion.Responde("Elige una opcion: ", opcion + "\n");
             sesion.Espera("Elige una opcion valida!");
-            sesion.Espera("Pulsa una tecla cualquiera...");
-            sesion.Escribe(" ");
+            sesion.Responde("Pulsa una tecla cualquiera...", " ");
             sesion.Espera("7.- Salir del programa");
             Assert.Equal(0, sesion.Sal());
         }
