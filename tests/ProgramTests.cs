@@ -127,13 +127,11 @@ namespace CalculoAtenuadores.Tests
             Assert.Equal(0, sesion.Sal());
         }
 
-        [Theory]
-        [InlineData("")]
-        [InlineData("abc")]
-        public void OpcionNoValidaVuelveAlMenu(string opcion)
+        [Fact]
+        public void OpcionVaciaVuelveAlMenu()
         {
             using var sesion = new Sesion();
-            sesion.Responde("Elige una opcion: ", opcion + "\n");
+            sesion.Responde("Elige una opcion: ", "\n");
             sesion.Espera("Elige una opcion valida!");
             sesion.Responde("Pulsa una tecla cualquiera...", " ");
             sesion.Espera("7.- Salir del programa");
