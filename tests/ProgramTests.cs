@@ -58,7 +58,7 @@ namespace CalculoAtenuadores.Tests
                     }
                     Thread.Sleep(20);
                 }
-                throw new TimeoutException($"'{texto}' no aparece en:\n{salida}");
+                lock (salida) throw new TimeoutException($"'{texto}' no aparece en:\n{salida}");
             }
 
             // Types the answer only once its prompt has been shown, since input written before the
