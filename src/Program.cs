@@ -68,6 +68,9 @@ namespace CalculoAtenuadores
                 opcion = 0;
             }
 
+            // A value that is not a number makes Convert.ToDouble throw FormatException. It is caught
+            // below and, like an invalid option, shows an error and goes back to the menu.
+            try {
             switch (opcion)
             {
                 // Atenuador en T
@@ -312,6 +315,11 @@ namespace CalculoAtenuadores
                     Console.WriteLine("\nElige una opcion valida!");
                     break;
 
+            }
+            } catch (FormatException) {
+                Console.BackgroundColor = ConsoleColor.Red;
+                Console.ForegroundColor = ConsoleColor.White;
+                Console.WriteLine("\nIntroduce un valor numerico valido!");
             }
             // The pause and color reset are skipped on exit, so "Programa terminado." is the last
             // output. The console keeps whatever colors were active at that point.

@@ -128,11 +128,15 @@ namespace CalculoAtenuadores.Tests
         }
 
         [Fact]
-        public void OpcionVaciaVuelveAlMenu()
+        public void EntradaNoValidaVuelveAlMenu()
         {
             using var sesion = new Sesion();
             sesion.Responde("Elige una opcion: ", "\n");
             sesion.Espera("Elige una opcion valida!");
+            sesion.Responde("Pulsa una tecla cualquiera...", " ");
+            sesion.Responde("Elige una opcion: ", "1\n");
+            sesion.Responde("Impedancia en ohmios: ", "abc\n");
+            sesion.Espera("Introduce un valor numerico valido!");
             sesion.Responde("Pulsa una tecla cualquiera...", " ");
             sesion.Espera("7.- Salir del programa");
             Assert.Equal(0, sesion.Sal());
