@@ -317,8 +317,8 @@ namespace CalculoAtenuadores
 
             }
             } catch (FormatException) {
-                Console.BackgroundColor = ConsoleColor.Red;
-                Console.ForegroundColor = ConsoleColor.White;
+                fondoRojo();
+                textoBlanco();
                 Console.WriteLine("\nIntroduce un valor numerico valido!");
             }
             // The pause and color reset are skipped on exit, so "Programa terminado." is the last
