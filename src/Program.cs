@@ -35,7 +35,7 @@ namespace CalculoAtenuadores
 
  public static void Main(string[] args)
         {
-            double z0, att, kv, re, rs, rp, k;
+            double z0, att, re, rs, rp, k;
             bool salir = false;
 
             // Each pass redraws the whole menu, runs one option, then waits for a key. Only option
