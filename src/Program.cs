@@ -297,8 +297,8 @@ namespace CalculoAtenuadores
                     Console.WriteLine("\n Un cordial saludo. Pedro Ejemplo");
                     // These colors stay set past the break. The reset before the "press a key"
                     // prompt is what stops them from bleeding into later screens.
-                    Console.BackgroundColor = ConsoleColor.DarkGreen;
-                    Console.ForegroundColor = ConsoleColor.White;
+                    fondoVerde();
+                    textoBlanco();
                     Console.WriteLine("\nCalculo de Atenuadores -- Licencia Creative Commons (2017)");
                     break;
 
@@ -310,8 +310,8 @@ namespace CalculoAtenuadores
                 default:
                     // Red background and white text mark the invalid-choice message. They are
                     // cleared by the reset after the switch.
-                    Console.BackgroundColor = ConsoleColor.Red;
-                    Console.ForegroundColor = ConsoleColor.White;
+                    fondoRojo();
+                    textoBlanco();
                     Console.WriteLine("\nElige una opcion valida!");
                     break;
 
@@ -325,7 +325,7 @@ namespace CalculoAtenuadores
             // output. The console keeps whatever colors were active at that point.
             if (!salir)
             {
-                Console.ResetColor();
+                textoDefecto();
                 Console.Write("\nPulsa una tecla cualquiera...");
                 // The key press is read with intercept set to true, so the key is not echoed onto
                 // the screen before it is cleared.
